@@ -1,0 +1,4 @@
+public enum F3DModifierType
+{
+	None
+}
