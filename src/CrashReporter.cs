@@ -65,6 +65,7 @@ public class CrashReporter : MonoBehaviour {
 
 		debugText = "\r\n ------------------ \r\n" + debugText;
 
+		Directory.CreateDirectory(Path.GetDirectoryName(xmlPath));
 		if (File.Exists(screenshotPath))
         {
             // The old file is removed first so the reporter cannot pick up a screenshot from an
