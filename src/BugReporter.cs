@@ -94,8 +94,8 @@ public class BugReporter : MonoBehaviour
         {
             // Prepare email client settings
             System.Net.Mail.SmtpClient smtpClient = new System.Net.Mail.SmtpClient();
-            smtpClient.Host = "smtp.sendgrid.net";
-            smtpClient.Port = 587;
+            smtpClient.Host = Environment.GetEnvironmentVariable("BUG_REPORT_SMTP_HOST") ?? "smtp.sendgrid.net";
+            smtpClient.Port = int.Parse(Environment.GetEnvironmentVariable("BUG_REPORT_SMTP_PORT") ?? "587");
             smtpClient.EnableSsl = true;
             smtpClient.DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network;
             smtpClient.UseDefaultCredentials = false;
