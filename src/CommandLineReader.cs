@@ -91,7 +91,7 @@ public class CommandLineReader : MonoBehaviour {
 
 	                try
 	                {
-	                    settings.filePath = "file://" + System.IO.Path.GetFullPath(commandLineArgs[index]).Replace("/" + settings.filename, string.Empty) + "/";
+	                    settings.filePath = "file://" + System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(commandLineArgs[index])) + "/";
 	                }
 	                catch (System.Exception e)
 	                {

@@ -67,6 +67,12 @@ public class ConvertTests
         Assert.Contains("continue export", output);
         Assert.Equal(new[] { "cube.fbx", "textures/wood.png" }, Entries(root + "/out/cube.zf3d"));
 
+        // The model's folder is the path less its last part, even where the folder's name begins with the file's.
+        Directory.Move(root + "/model", root + "/cube.fbx files");
+        RunPlayer("-textureDir", root + "/tex", "-fbxFileName", root + "/cube.fbx files/cube.fbx",
+            "-outDirectory", root + "/out", "-outFileName", "moved.zf3d");
+        Assert.Equal(new[] { "cube.fbx", "textures/wood.png" }, Entries(root + "/out/moved.zf3d"));
+
         output = RunPlayer();
         Assert.Contains("Wrong input parameters.", output);
         Assert.DoesNotContain("Wrote", output);
