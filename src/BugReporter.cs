@@ -155,8 +155,8 @@ public class BugReporter : MonoBehaviour
             System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(ValidateServerCertificate);
 
             // Any exception from Send lands here, and the window stays open so the user can read
-            // the error and try again. The attachments and message are not disposed on either
-            // path.
+            // the error and try again. On either path the message and its attachments are disposed,
+            // which closes the attached files.
             try
             {
                 smtpClient.Send(mailMessage);
@@ -166,6 +166,10 @@ public class BugReporter : MonoBehaviour
             {
                 Debug.LogException(e);
                 ErrorTextField.text = "Something wrong while sending email!";
+            }
+            finally
+            {
+                mailMessage.Dispose();
             }
         }
         else
@@ -203,11 +207,12 @@ public class BugReporter : MonoBehaviour
         appender.AppendFormat("UserDomainName:  {0}\n", Environment.UserDomainName);
         appender.AppendFormat("UserName: {0}\n", Environment.UserName);
         // DriveInfo.TotalSize and AvailableFreeSpace throw IOException when a drive is not ready,
-        // for example an empty optical drive. That exception would stop this method and
-        // OpenBugReporter.
+        // for example an empty optical drive, so such drives are left out.
         System.IO.DriveInfo[] allDrives = System.IO.DriveInfo.GetDrives();
         foreach (System.IO.DriveInfo drive in allDrives)
         {
+            if (!drive.IsReady)
+                continue;
             appender.AppendFormat("\t Drive: {0}\n\t\t VolumeLabel: {1}\n\t\t DriveType: {2}\n\t\t DriveFormat: {3}\n\t\t TotalSize: {4}\n\t\t AvailableFreeSpace: {5}\n", drive.Name, drive.VolumeLabel, drive.DriveType, drive.DriveFormat, drive.TotalSize, drive.AvailableFreeSpace);
         }
         // All the text goes in as a single entry, so WriteAllLines writes it once with one
