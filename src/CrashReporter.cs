@@ -31,6 +31,11 @@ public class CrashReporter : MonoBehaviour {
         Application.logMessageReceived += CaptureLog;
     }
 
+    void OnDestroy()
+    {
+        Application.logMessageReceived -= CaptureLog;
+    }
+
     void CaptureLog(string condition, string stacktrace, LogType type)
     {
 
