@@ -21,13 +21,12 @@ public class F3DCameraData
 
         // The object must carry a Camera component, or reading its fields throws; cameraNode may
         // be null.
-        Camera cam = camObject.GetComponent<Camera>();
-        camera = cam;
+        camera = camObject.GetComponent<Camera>();
         cameraNode = camObject.GetComponent<F3DNode>();
         camName = camObject.name;
-        fov = cam.fieldOfView;
-        nearclip = cam.nearClipPlane;
-        farclip = cam.farClipPlane;
+        fov = camera.fieldOfView;
+        nearclip = camera.nearClipPlane;
+        farclip = camera.farClipPlane;
         transform = camObject.transform.localToWorldMatrix;
 
     }
